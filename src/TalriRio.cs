@@ -1,0 +1,47 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class TalriRio : MonoBehaviour {
+
+	public static TalriRio timer;
+	public TimerUpdate updater;
+
+	public Image timeBar;
+
+	public float gameTime = 150;
+
+	// Use this for initialization
+	void Start () 
+	{
+		timer = this;
+	}
+
+	public void setUpdateEnable(bool b)
+	{
+		// The timer only runs in Stage mode.
+		if (b && GlobalInfo.currentMode == GameMode.Stage) {
+			updater.enabled = true;
+		} else {
+			updater.enabled = false;
+		}
+	}
+	
+	public void tick()
+	{
+		if (gameTime > 0 && GameController.game.gameState == GameState.normal) {
+			gameTime -= Time.deltaTime;
+			timeBarProcess (gameTime);
+		} else  if (GameController.game.gameState == GameState.normal){
+			GameController.game.gameState = GameState.lose;
+			gameTime = 0;
+			updater.enabled = false;
+		}
+	}
+
+	private void timeBarProcess(float time)
+	{
+		// This 150 is fixed, so changing gameTime without it skews the bar.
+		float percent = time / 150f;
+		timeBar.fillAmount = percent;
+	}
+}
