@@ -55,8 +55,8 @@ public class InputManager : MonoBehaviour {
 			GameController.game.showPauseUI ();
 		}
 
-		// Input is ignored in any state except normal, including pause, win and lose.
-		if (game.gameState != GameState.normal)
+		// Input is ignored in any state except playing, including pause, win and lose.
+		if (game.gameState != GameState.playing)
 		{
 			return;
 		}

@@ -173,7 +173,7 @@ public class LoseUI : MonoBehaviour
 
     void showAdFail()
     {
-        MessageCenter.mc.notify(MessageType.NetworkUnavailable);
+        MessageCenter.mc.notify(MessageCenter.Evt_ErrAdShowFail);
     }
 
     public void onBtnRetry()

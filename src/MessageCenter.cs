@@ -30,6 +30,13 @@ public class MessageCenter : MonoBehaviour {
 
     public const int Evt_FunCaptureScreen = 9001;
 
+    //功能事件编号
+    public struct MessageID
+    {
+        // The board was cleared; nothing handles it yet.
+        public const int clearBoard = 9002;
+    }
+
     public static MessageCenter mc;
 
 	public void notify(int eventID)

@@ -28,10 +28,10 @@ public class TalriRio : MonoBehaviour {
 	
 	public void tick()
 	{
-		if (gameTime > 0 && GameController.game.gameState == GameState.normal) {
+		if (gameTime > 0 && GameController.game.gameState == GameState.playing) {
 			gameTime -= Time.deltaTime;
 			timeBarProcess (gameTime);
-		} else  if (GameController.game.gameState == GameState.normal){
+		} else  if (GameController.game.gameState == GameState.playing){
 			GameController.game.gameState = GameState.lose;
 			gameTime = 0;
 			updater.enabled = false;

@@ -12,7 +12,7 @@ public class WinUI : MonoBehaviour {
 	}
 	
 	public void show(int step) {
-		if(GlobalInfo.currentMode != Mode.STAGE) {
+		if(GlobalInfo.currentMode != GameMode.Stage) {
 			return;
 		}
 		gameObject.SetActive(true);
@@ -59,7 +59,7 @@ public class WinUI : MonoBehaviour {
 	public void next() {
 		SoundPlayer.sound.click ();
 		gameObject.SetActive(false);
-		if(GlobalInfo.currentMode == Mode.STAGE) {
+		if(GlobalInfo.currentMode == GameMode.Stage) {
 			// Because ids start at 1, indexing data by this id gives the following level; id 3
 			// reads data[3], which is level 4.
 			int nextLevelid = GlobalInfo.currentLevel.id;

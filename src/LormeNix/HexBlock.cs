@@ -16,7 +16,7 @@ namespace LormeNix
         public readonly Vector3 centerOffset;
 
         // 创建一个形状的块，传入一个hex坐标的数组
-        public HexBlock(float r, Hex[] hexs)
+        public HexBlock(float r, params Hex[] hexs)
         {
             cells  = new HexCell[hexs.Length];
             helper = new HexHelper(r, 0f, 0f);
