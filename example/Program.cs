@@ -108,13 +108,16 @@ public static class Program
 		EngineHost.Run(1);
 	}
 
-	/// <summary>A line for each active object that shows a text or a sprite, with its path and world position.</summary>
+	/// <summary>A line for each active object in the camera's view that shows a text or a sprite, with its path and world position.</summary>
 	public static void Show(string under)
 	{
+		var cam = Camera.main;
+		var corner = cam.ViewportToWorldPoint(new Vector3(1, 1, 0)) - cam.transform.position;
 		foreach (var go in EngineHost.Hierarchy().Where(g => g.activeInHierarchy))
 		{
 			string path = PathOf(go.transform);
-			if (under != null && !("/" + path + "/").Contains("/" + under + "/")) continue;
+			var at = go.transform.position - cam.transform.position;
+			if (under != null && !("/" + path + "/").Contains("/" + under + "/") || Math.Abs(at.x) > corner.x || Math.Abs(at.y) > corner.y) continue;
 			var what = new List<string>();
 			foreach (var t in go.GetComponents<Text>()) if (t.enabled) what.Add("\"" + t.text + "\"");
 			foreach (var t in go.GetComponents<TextMesh>()) what.Add("\"" + t.text + "\"");

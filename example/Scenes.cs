@@ -10,6 +10,19 @@ using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
+/// <summary>What Unity's layout groups do for the UI: the children stand in rows of a number of columns.</summary>
+public class GridLayout : MonoBehaviour
+{
+	public int columns;
+	public Vector2 cell, first;
+
+	void Update()
+	{
+		for (int i = 0; i < transform.childCount; i++)
+			transform.GetChild(i).localPosition = new Vector3(first.x + i % columns * cell.x, first.y - i / columns * cell.y, 0);
+	}
+}
+
 public static class Scenes
 {
 	static readonly Dictionary<string, Sprite> sprites = new Dictionary<string, Sprite>();
@@ -65,6 +78,14 @@ public static class Scenes
 		var b = Img(name, parent, name, x, y).gameObject.AddComponent<Button>();
 		if (call != null) b.onClick.AddListener(call);
 		return b;
+	}
+
+	static void Layout(GameObject go, int columns, float x, float y, float firstX = 0, float firstY = 0)
+	{
+		var l = go.AddComponent<GridLayout>();
+		l.columns = columns;
+		l.cell = new Vector2(x, y);
+		l.first = new Vector2(firstX, firstY);
 	}
 
 	static AudioClip Clip(string name) { return new AudioClip(name); }
@@ -143,7 +164,10 @@ public static class Scenes
 		loader.scrollView = view;
 		loader.contentView = content;
 		loader.pageButtonRoot = Obj("pageButtons", ui, 0, -5);
+		Layout(loader.pageButtonRoot, 4, 0.8f, 0, -1.2f);
 		loader.PagePrefab = Obj("page", prefabs);
+		Layout(loader.PagePrefab, 4, 1.4f, 1.6f, -2.1f, 2.4f);
+		Layout(content.gameObject, 4, 6, 0);
 		var pageButton = Btn("pageButton", prefabs, null);
 		pageButton.onClick.AddListener(pageButton.gameObject.AddComponent<PageButton>().showPage);
 		loader.pageButtonPrefab = pageButton.gameObject;
@@ -403,6 +427,7 @@ public static class Scenes
 		cell.liang = Spr("liang", cell.gameObject, "highlight").gameObject;
 		cell.liang.SetActive(false);
 		board.PieceCellPrefab = cell.gameObject;
+		board.treasurePrefabs = new[] { Treasure(prefabs, 0, 20, new Hex(0, 0, 0)), Treasure(prefabs, 1, 50, new Hex(0, 0, 0), new Hex(1, 0, -1)) };
 		gc.board = board;
 
 		// tray

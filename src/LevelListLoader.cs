@@ -86,6 +86,8 @@ public class LevelListLoader : MonoBehaviour
 
         var btnGO = GameObject.Instantiate(pageButtonPrefab);
         btnGO.transform.SetParent(pageButtonRoot.transform, false);
+        btnGO.GetComponent<PageButton>().helper = srh;
+        btnGO.GetComponent<PageButton>().targetPageID = btnID;
 
         // 第一次先加载数据
         PlayerUtils pu = new PlayerUtils();
@@ -103,6 +105,10 @@ public class LevelListLoader : MonoBehaviour
 
                 btnGO = GameObject.Instantiate(pageButtonPrefab);
                 btnGO.transform.SetParent(pageButtonRoot.transform, false);
+                btnGO.GetComponent<PageButton>().helper = srh;
+                btnGO.GetComponent<PageButton>().targetPageID = btnID;
+        btnGO.GetComponent<PageButton>().helper = srh;
+        btnGO.GetComponent<PageButton>().targetPageID = btnID;
             }
             pageTotal++;
 

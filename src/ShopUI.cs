@@ -21,6 +21,7 @@ public class ShopUI : MonoBehaviour {
 	}
 
 	public void show(bool existUI){
+		fromOtherUI = existUI;
 		fade.SetActive (true);
 		// The shop pauses the game state but leaves the time scale unchanged.
 		GameController.game.gameState = GameState.pause;

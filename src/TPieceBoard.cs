@@ -38,6 +38,8 @@ public class TPieceBoard : MonoBehaviour
 
 	public GameObject PieceCellPrefab;
 
+	public Treasure[] treasurePrefabs;
+
 	private HashSet<int> dirCache = new HashSet<int>();
 
 	public bool isDispelling;
@@ -566,8 +568,42 @@ public class TPieceBoard : MonoBehaviour
 		_putPiece(id, p);
 	}
 
+	/// <summary>
+	/// Places the treasure prefab whose model id is treasureID on a cell; it covers the board cells
+	/// at its model's area offsets from that cell.
+	/// </summary>
 	public void addTreasure(int id, int treasureID)
 	{
+		Treasure prefab = null;
+		for(int i=0;i<treasurePrefabs.Length;i++){
+			if(treasurePrefabs[i].model.id == treasureID){
+				prefab = treasurePrefabs[i];
+			}
+		}
+
+		if(prefab == null){
+			return;
+		}
+
+		Treasure treasure = GameObject.Instantiate(prefab);
+		treasure.transform.parent = cells[id].transform;
+		treasure.transform.localPosition = Vector3.zero;
+
+		List<HexCell> area = new List<HexCell>();
+		for(int i=0;i<treasure.model.area.Length;i++){
+			HexCell cell = grid.getCellFromHex(grid.cellArray[id].hex + treasure.model.area[i]);
+			if(cell != null){
+				area.Add(cell);
+			}
+		}
+		treasure.cellInfos = area.ToArray();
+
+		List<Treasure> list = new List<Treasure>();
+		if(treasures != null){
+			list.AddRange(treasures);
+		}
+		list.Add(treasure);
+		treasures = list.ToArray();
 	}
 
 	public int getPieceCount(PieceType theType)

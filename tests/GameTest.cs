@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -37,6 +38,33 @@ public abstract class GameTest
 	}
 
 	protected static bool Active(string name) { return Program.Named(name).Any(); }
+
+	protected static GameController Game { get { return GameController.game; } }
+	protected static TPieceBoard Board { get { return GameController.game.board; } }
+
+	/// <summary>Opens a stage from the level list, unlocking it first in the saved progress.</summary>
+	protected static void Stage(int level)
+	{
+		var pu = new PlayerUtils();
+		var list = pu.Load();
+		list[level - 1].Locked = false;
+		pu.Save(list);
+		Run("click stage", "click levelItem(Clone) " + level);
+	}
+
+	/// <summary>The tray blocks become single hexes, as a revive makes them.</summary>
+	protected static void Singles()
+	{
+		foreach (var b in Game.blocks) b.easyShape();
+	}
+
+	/// <summary>Drags tray block slot so that its first piece lands on the board cell.</summary>
+	protected static void Drop(int slot, int cell)
+	{
+		var block = Game.blocks[slot];
+		var to = Board.cells[cell].transform.position - new Vector3(0, 1.1f) - block.shape.cells[0].position;
+		Run(string.Format(CultureInfo.InvariantCulture, "drag {0} {1} {2} {3}", block.SeatPosition.x, block.SeatPosition.y, to.x, to.y));
+	}
 
 	/// <summary>What the commands print.</summary>
 	protected static string Output(params string[] commands)
