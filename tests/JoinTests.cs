@@ -26,4 +26,16 @@ public class JoinTests : GameTest
 		Run("click stage", "click pageButton(Clone) 3");
 		Assert.Equal(2f / 3f, Find<ScrollRect>("scrollView").horizontalNormalizedPosition, 3);
 	}
+
+	[Fact]
+	public void ClearingATreasuresCellsCollectsIt()
+	{
+		Stage(2);
+		var treasure = Board.treasures[0];
+		Assert.Equal(new[] { 0 }, System.Array.ConvertAll(treasure.cellInfos, c => c.id));
+		Singles();
+		Run("wait 1");
+		Drop(0, 0);
+		Assert.True(treasure == null);
+	}
 }
