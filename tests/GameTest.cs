@@ -66,6 +66,18 @@ public abstract class GameTest
 		Run(string.Format(CultureInfo.InvariantCulture, "drag {0} {1} {2} {3}", block.SeatPosition.x, block.SeatPosition.y, to.x, to.y));
 	}
 
+	/// <summary>Coloured pieces on the given board cells.</summary>
+	protected static void Put(params int[] cells)
+	{
+		foreach (int id in cells) Board.addPiece(id, 0);
+	}
+
+	/// <summary>Every cell of the strip but the one left for a single hex to fill.</summary>
+	protected static void FillBut(LormeNix.HexStrip strip, int left)
+	{
+		Put(strip.allID.Where(id => id != left && Board.pieces[id] == null).ToArray());
+	}
+
 	/// <summary>What the commands print.</summary>
 	protected static string Output(params string[] commands)
 	{
