@@ -23,6 +23,17 @@ public class GridLayout : MonoBehaviour
 	}
 }
 
+/// <summary>What the lose panel's move-in clip animates besides its motion: it brings in the revive buttons.</summary>
+public class MoveInClip : MonoBehaviour
+{
+	public GameObject[] shown;
+
+	void onMoveIn()
+	{
+		foreach (var go in shown) go.SetActive(true);
+	}
+}
+
 public static class Scenes
 {
 	static readonly Dictionary<string, Sprite> sprites = new Dictionary<string, Sprite>();
@@ -329,6 +340,8 @@ public static class Scenes
 		lui.btnRetry = Btn("retry", lui.dialog, lui.onBtnRetry, -1.5f, -3.5f).gameObject;
 		lui.btnMenu = Btn("menu", lui.dialog, lui.onBtnMenu, 1.5f, -3.5f).gameObject;
 		lui.btnReviewHelp = Btn("reviveHelp", lui.dialog, null, 0, -2).gameObject;
+		lose.AddComponent<MoveInClip>().shown = new[] { lui.btnReview, lui.btnReviewByAd };
+		lose.GetComponent<Animator>().AddEvent("LoseUIMoveIn", "onMoveIn");
 		lui.grayBtn = Sp("grayButton");
 		lui.grayHeart = Sp("grayHeart");
 		gc.loseUI = lose;

@@ -11,7 +11,7 @@ public class JoinTests : GameTest
 		Run("click endless");
 		ProductManager.pm.LifeCount = 0;
 		Game.showLoseUI();
-		Find<LoseUI>("LoseUI").onBtnRevive();
+		Run("wait 1", "click revive");
 		var shop = Game.mainUI.shopUI.gameObject;
 		Assert.True(shop.activeSelf);
 		Run("click closeShop");

@@ -81,8 +81,7 @@ public class PowerUpTests : GameTest
 		Assert.All(Game.blocks, b => Assert.Single(b.shape.cells));
 
 		Game.showLoseUI();
-		Run("wait 1");
-		Find<LoseUI>("LoseUI").btnReview.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		Run("wait 1", "click revive");
 		Assert.Equal(GameState.playing, Game.gameState);
 		Assert.Equal(1, ProductManager.pm.LifeCount);
 	}
@@ -91,20 +90,19 @@ public class PowerUpTests : GameTest
 	public void TheAdRevivesOnceAGameAndAFailedAdShowsItsTip()
 	{
 		Run("click endless");
-		var lose = Find<LoseUI>("LoseUI");
 		Game.showLoseUI();
 		Application.internetReachability = NetworkReachability.NotReachable;
-		lose.onBtnReviveByViewAD();
+		Run("wait 1", "click reviveAd");
 		Assert.True(Active("adFailTip"));
 		Assert.Equal(GameState.lose, Game.gameState);
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 
-		lose.onBtnReviveByViewAD();
+		Run("click closeTip", "click reviveAd");
 		Assert.Equal(GameState.playing, Game.gameState);
 		Assert.Equal(3, ProductManager.pm.LifeCount);
 		Game.showLoseUI();
-		Assert.False(lose.btnReviewByAd.GetComponent<UnityEngine.UI.Button>().enabled);
-		lose.onBtnReviveByViewAD();
+		Assert.Contains("does not respond", Output("wait 1", "click reviveAd"));
+		Find<LoseUI>("LoseUI").onBtnReviveByViewAD();
 		Assert.Equal(GameState.lose, Game.gameState);
 	}
 
