@@ -107,8 +107,6 @@ public class LevelListLoader : MonoBehaviour
                 btnGO.transform.SetParent(pageButtonRoot.transform, false);
                 btnGO.GetComponent<PageButton>().helper = srh;
                 btnGO.GetComponent<PageButton>().targetPageID = btnID;
-        btnGO.GetComponent<PageButton>().helper = srh;
-        btnGO.GetComponent<PageButton>().targetPageID = btnID;
             }
             pageTotal++;
 

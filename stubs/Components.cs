@@ -264,7 +264,7 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue = 0)
 		{
 			object v;
-			return all.TryGetValue(key, out v) && v is long ? (int)(long)v : all.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
+			return all.TryGetValue(key, out v) && (v is int || v is long) ? Convert.ToInt32(v) : defaultValue;
 		}
 
 		public static void SetInt(string key, int value) { all[key] = value; }
