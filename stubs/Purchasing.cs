@@ -104,7 +104,8 @@ namespace UnityEngine.Purchasing
 
 		public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
 		{
-			listener.OnInitialized(new Store(listener, builder), new Store(listener, builder));
+			var store = new Store(listener, builder);
+			listener.OnInitialized(store, store);
 		}
 
 		class Store : IStoreController, IExtensionProvider, IAppleExtensions

@@ -33,7 +33,9 @@ public class HexTests
 		var grid = new HexGrid(8, 10, 0.46f);
 		Assert.Equal(80, grid.cellArray.Length);
 		Assert.Equal(23, grid.getCellFromOffset(new OffsetCoord(2, 3)).id);
-		Assert.Equal(10, grid.RStrips.Count);
+		Assert.Equal(new[] { 12, 10, 11 }, new[] { grid.QStrips.Count, grid.RStrips.Count, grid.SStrips.Count });
+		Assert.Equal(10, grid.QStrips[0].all.Length);
+		Assert.Equal(new Hex(0, 0, 0), grid.QStrips[0].first.hex);
 		Assert.All(grid.RStrips.Values, s => Assert.Equal(8, s.all.Length));
 		Assert.Equal(0, grid.RStrips[3].first.pos.col);
 		Assert.Equal(7, grid.RStrips[3].endID / 10);
