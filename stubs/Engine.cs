@@ -82,7 +82,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() { return comps.OfType<T>().FirstOrDefault(); }
-		public Component GetComponent(Type t) { return comps.FirstOrDefault(t.IsInstanceOfType); }
 		public T[] GetComponents<T>() { return comps.OfType<T>().ToArray(); }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -108,7 +107,6 @@ namespace UnityEngine
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
-		public Component GetComponent(Type t) { return go.GetComponent(t); }
 		public void SendMessage(string methodName) { go.SendMessage(methodName); }
 	}
 
@@ -176,7 +174,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get; internal set; }
-		public static float unscaledDeltaTime { get; internal set; }
 		public static float time { get; internal set; }
 		public static int frameCount { get; internal set; }
 		public static float timeScale = 1f;
@@ -311,7 +308,6 @@ namespace UnityEngine
 		public static void Frame(float dt = FrameTime)
 		{
 			Time.frameCount++;
-			Time.unscaledDeltaTime = dt;
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
 			foreach (var b in live(Hierarchy()).ToArray())
