@@ -42,13 +42,12 @@ public static class Program
 
 	static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
 
-	static int Order(GameObject go) { return EngineHost.Hierarchy().ToList().IndexOf(go); }
-
 	// A raycast-blocking group drawn after the button and not holding it covers it.
 	static bool Covered(GameObject button)
 	{
-		return EngineHost.Hierarchy().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<CanvasGroup>())
-			.Any(c => c != null && c.blocksRaycasts && Order(c.gameObject) > Order(button) && !PathOf(button.transform).StartsWith(PathOf(c.transform) + "/"));
+		var order = EngineHost.Hierarchy().ToList();
+		return order.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<CanvasGroup>())
+			.Any(c => c != null && c.blocksRaycasts && order.IndexOf(c.gameObject) > order.IndexOf(button) && !PathOf(button.transform).StartsWith(PathOf(c.transform) + "/"));
 	}
 
 	/// <summary>One command, then about one second of game time.</summary>
