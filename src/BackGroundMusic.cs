@@ -24,7 +24,11 @@ public class BackGroundMusic : MonoBehaviour {
 
 	void Start()
 	{
-		BG_play();
+		// A copy dropped in Awake has no source; the kept one goes on playing.
+		if (player == this)
+		{
+			BG_play();
+		}
 	}
 
 	/// <summary>

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -65,7 +67,15 @@ public class MapSceneTests : GameTest
 	[Fact]
 	public void TheBackKeyGoesHome()
 	{
-		Run("click stage", "back");
+		var music = Find<AudioSource>("BackGroundMusic");
+		var err = Console.Error;
+		var w = new StringWriter();
+		Console.SetError(w);
+		try { Run("click stage", "back"); }
+		finally { Console.SetError(err); }
 		Assert.Equal(SceneName.home, Scene);
+		Assert.Equal("", w.ToString());
+		Assert.Same(music, Program.Named("BackGroundMusic").Single().GetComponent<AudioSource>());
+		Assert.True(music.isPlaying);
 	}
 }
