@@ -143,10 +143,12 @@ public class GameController : MonoBehaviour
 		} else if (checkResult == CheckResult.lose) {
 			showLoseUI ();
 		} else if (checkResult == CheckResult.stageWin) {
-			// Unlocks the entry at index id, so level data is expected to be indexed one ahead of
-			// the current level (the next stage), and it is saved before the win screen opens.
+			// Ids start at 1, so index id is the next level; it is unlocked, when there is one, and
+			// saved before the win screen opens.
 			int currentLv = GlobalInfo.currentLevel.id;
-			LevelListLoader.data [currentLv].Locked = false;
+			if (currentLv < LevelListLoader.data.Count) {
+				LevelListLoader.data [currentLv].Locked = false;
+			}
 			PlayerUtils p = new PlayerUtils ();
 			p.Save (LevelListLoader.data);
 			showWinUI ();

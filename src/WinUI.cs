@@ -61,8 +61,12 @@ public class WinUI : MonoBehaviour {
 		gameObject.SetActive(false);
 		if(GlobalInfo.currentMode == GameMode.Stage) {
 			// Because ids start at 1, indexing data by this id gives the following level; id 3
-			// reads data[3], which is level 4.
+			// reads data[3], which is level 4. After the last level the level list opens.
 			int nextLevelid = GlobalInfo.currentLevel.id;
+			if (nextLevelid >= LevelListLoader.data.Count) {
+				ButtonActionController.click.SelectMap(GlobalInfo.currentMode);
+				return;
+			}
 			GlobalInfo.currentLevel = LevelListLoader.data[nextLevelid];
 			ButtonActionController.click.StageScene(GlobalInfo.currentLevel);
 		}

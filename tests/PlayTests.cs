@@ -165,4 +165,17 @@ public class PlayTests : GameTest
 		Run("click winMenu");
 		Assert.Equal(SceneName.map, Scene);
 	}
+
+	[Fact]
+	public void TheLastStageWonIsSavedAndItsNextButtonOpensTheLevelList()
+	{
+		Stage(64);
+		for (int i = 0; i < Board.pieces.Length; i++) Board.clearCell(i);
+		Singles();
+		Drop(0, 30);
+		Assert.True(Active("winPanel"));
+		Assert.Equal(1, new PlayerUtils().Load()[63].Step);
+		Run("click next");
+		Assert.Equal(SceneName.map, Scene);
+	}
 }
