@@ -38,8 +38,9 @@ public class CptIgniteable : MonoBehaviour
     {
         int hpLeft = hp - 1;
 
-        // The effect index is the number of hits taken; no effect plays if the table is shorter.
-        if (disaperEffects.Length > (maxHp - hp))
+        // The effect index is the number of hits taken; no effect plays while hp is above maxHp or
+        // if the table is shorter.
+        if (hp <= maxHp && disaperEffects.Length > (maxHp - hp))
         {
             EffectDefine ef = disaperEffects[maxHp - hp];
             EffectSpawner.effect.playEffect(ef.prefab, transform.position, ef.time);

@@ -77,12 +77,14 @@ public class PlayTests : GameTest
 		Singles();
 		var line = Board.grid.QStrips[-4];
 		Board.addIce(0, 2);
+		Board.addIce(1, 4);
 		Board.addLock(5);
 		FillBut(line, 4);
 		Drop(0, 4);
 		var ice = Board.pieces[0];
 		Assert.Equal(1, ice.igniteComponent.hp);
 		Assert.Equal("ice1", ice.transform.Find("piece").GetComponent<SpriteRenderer>().sprite.name);
+		Assert.Equal(3, Board.pieces[1].igniteComponent.hp);
 		Assert.False(Board.pieces[5].lockComponent.IsLocked);
 		FillBut(line, 4);
 		Drop(1, 4);
