@@ -26,6 +26,7 @@ public class PlayerUtils
 	/// </summary>
 	public void Save(List<LevelInfo>  Maps)
 	{
+		data = string.Empty;
 		foreach (var item in Maps) {
 			// Each level adds its own text, and Load reads it back as comma-separated fields.
 			data +=item.ToSaveString();

@@ -9,11 +9,12 @@ public class DataTests : GameTest
 	{
 		var pu = new PlayerUtils();
 		var list = pu.Load();
+		pu.Save(list);
 		list[63].Locked = false;
 		list[63].Stars = 3;
 		list[63].HightScore = 77;
 		list[63].Step = 9;
-		new PlayerUtils().Save(list);
+		pu.Save(list);
 		var back = new PlayerUtils().Load();
 		Assert.Equal(64, back.Count);
 		Assert.Equal(new object[] { 64, false, 3, 77, 9 }, new object[] { back[63].id, back[63].Locked, back[63].Stars, back[63].HightScore, back[63].Step });
