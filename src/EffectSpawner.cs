@@ -147,7 +147,8 @@ public class EffectSpawner : MonoBehaviour {
     {
         Vector3 speed = (targetPos - go.transform.position) / time;
 
-        while (Vector3.Distance(go.transform.position, targetPos) > 0.02)
+        // A step that passes the target ends the move too.
+        while (Vector3.Distance(go.transform.position, targetPos) > 0.02 && Vector3.Dot(targetPos - go.transform.position, speed) > 0)
         {
             go.transform.position += speed * Time.deltaTime;
             yield return 0;

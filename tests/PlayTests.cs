@@ -103,7 +103,9 @@ public class PlayTests : GameTest
 		Assert.True(Board.pieces[2] != null && Board.pieces[4] != null);
 
 		FillBut(g.RStrips[2], g.RStrips[2].endID);
+		Time.timeScale = 0.9f; // frames of 0.03 s: the arrows' steps do not land on their ends
 		Drop(1, g.RStrips[2].endID);
+		Assert.False(Active("fireArrow(Clone)"));
 		Assert.True(Board.pieces[2] == null);
 		Assert.True(Board.pieces[4] == null);
 	}
