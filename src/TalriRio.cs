@@ -9,11 +9,13 @@ public class TalriRio : MonoBehaviour {
 	public Image timeBar;
 
 	public float gameTime = 150;
+	private float fullTime;
 
 	// Use this for initialization
 	void Start () 
 	{
 		timer = this;
+		fullTime = gameTime;
 	}
 
 	public void setUpdateEnable(bool b)
@@ -40,8 +42,8 @@ public class TalriRio : MonoBehaviour {
 
 	private void timeBarProcess(float time)
 	{
-		// This 150 is fixed, so changing gameTime without it skews the bar.
-		float percent = time / 150f;
+		// The bar is the share left of the time the stage started with.
+		float percent = time / fullTime;
 		timeBar.fillAmount = percent;
 	}
 }
