@@ -457,7 +457,7 @@ public static class Scenes
 		}
 
 		// stage timer
-		var timer = Obj("timer", ui, 0, 5).AddComponent<TalriRio>();
+		var timer = Obj("timer", ui, 0, 5).AddComponent<GameTimer>();
 		timer.timeBar = Img("timeBar", timer.gameObject, "timeBar");
 		timer.updater = timer.gameObject.AddComponent<TimerUpdate>();
 		timer.updater.enabled = false;

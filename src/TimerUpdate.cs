@@ -3,11 +3,11 @@ using UnityEngine;
 using LormeNix;
 
 /// <summary>
-/// Drives the shared TalriRio once per frame.
+/// Drives the shared GameTimer once per frame.
 /// </summary>
 public class TimerUpdate : MonoBehaviour {
 
 	void Update () {
-		TalriRio.timer.tick();
+		GameTimer.timer.tick();
 	}
 }

@@ -89,7 +89,7 @@ public class PanelTests : GameTest
 	public void TheStageTimerEmptiesOverItsTimeThenLoses()
 	{
 		Run("click stage", "click levelItem(Clone) 1");
-		TalriRio.timer.setUpdateEnable(true);
+		GameTimer.timer.setUpdateEnable(true);
 		Run("wait 74");
 		Assert.Equal(0.5f, Find<Image>("timeBar").fillAmount, 1);
 		Assert.Equal(GameState.playing, Game.gameState);

@@ -1,9 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class TalriRio : MonoBehaviour {
+public class GameTimer : MonoBehaviour {
 
-	public static TalriRio timer;
+	public static GameTimer timer;
 	public TimerUpdate updater;
 
 	public Image timeBar;
