@@ -20,7 +20,7 @@ public class CptLockable : MonoBehaviour
 	/// </summary>
 	public void lockIt()
 	{
-		GameObject lockObj = GameObject.Instantiate(lockPrefab) as GameObject;
+		GameObject lockObj = GameObject.Instantiate(lockPrefab);
 		lockObj.transform.parent = this.transform;
 		lockObj.transform.localPosition = Vector3.zero;
 		MessageCenter.mc.notify (1002);

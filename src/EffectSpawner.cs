@@ -30,7 +30,7 @@ public class EffectSpawner : MonoBehaviour {
 
 	public void playEffect(GameObject prefab, Vector3 pos, float time)
 	{
-		GameObject obj = (GameObject)Instantiate(prefab);
+		GameObject obj = Instantiate(prefab);
 		obj.transform.SetParent(parent.transform, false);
 		pos.z = -1;
 		obj.transform.position = pos;
@@ -39,7 +39,7 @@ public class EffectSpawner : MonoBehaviour {
 
 	public void lockBreak(Vector3 pos)
 	{
-		GameObject obj = (GameObject)Instantiate(lockBreakPrefab);
+		GameObject obj = Instantiate(lockBreakPrefab);
 		obj.transform.SetParent(parent.transform, false);
 		pos.z = -1;
 		obj.transform.position = pos;
@@ -51,7 +51,7 @@ public class EffectSpawner : MonoBehaviour {
 	private static float LockBreakTime = 0.5f;
 	public void fenTip(Vector3 pos, int fen)
 	{
-		GameObject obj = (GameObject)Instantiate(FenPrefab);
+		GameObject obj = Instantiate(FenPrefab);
 		obj.transform.SetParent(parent.transform, false);
 		obj.transform.position = pos;
 		
@@ -74,7 +74,7 @@ public class EffectSpawner : MonoBehaviour {
 
     public void boom(Vector3 pos)
     {
-        GameObject obj = (GameObject)Instantiate(boomPrefab);
+        GameObject obj = Instantiate(boomPrefab);
         obj.transform.SetParent(parent.transform, false);
         pos.z = -1;
         obj.transform.position = pos;
@@ -104,7 +104,7 @@ public class EffectSpawner : MonoBehaviour {
     {
         p1.z = -1.1f;
         p2.z = -1.1f;
-        GameObject line = (GameObject)Instantiate(prefab);
+        GameObject line = Instantiate(prefab);
         line.transform.SetParent(parent.transform, false);
 
         line.transform.localPosition = (p2 + p1) / 2;
@@ -160,11 +160,11 @@ public class EffectSpawner : MonoBehaviour {
     {
         p1.z = -1.1f;
         p2.z = -1.1f;
-        GameObject arrow1 = (GameObject)Instantiate(fireLineArrowPrefab);
+        GameObject arrow1 = Instantiate(fireLineArrowPrefab);
         arrow1.transform.SetParent(parent.transform, false);
         arrow1.transform.localPosition = (p2 + p1) / 2;
 
-        GameObject arrow2 = (GameObject)Instantiate(fireLineArrowPrefab);
+        GameObject arrow2 = Instantiate(fireLineArrowPrefab);
         arrow2.transform.SetParent(parent.transform, false);
         arrow2.transform.localPosition = (p2 + p1) / 2;
 
@@ -180,7 +180,7 @@ public class EffectSpawner : MonoBehaviour {
 
     public void showBoomAddEffect(Vector3 pos)
     {
-        GameObject obj = (GameObject)Instantiate(buyBoomEffect);
+        GameObject obj = Instantiate(buyBoomEffect);
         obj.transform.SetParent(parent.transform, false);
         pos.z = -6;
         obj.transform.position = pos;
@@ -189,7 +189,7 @@ public class EffectSpawner : MonoBehaviour {
     }
     public void showHammerAddEffect(Vector3 pos)
     {
-        GameObject obj = (GameObject)Instantiate(buyHammerEffect);
+        GameObject obj = Instantiate(buyHammerEffect);
         obj.transform.SetParent(parent.transform, false);
         pos.z = -6;
         obj.transform.position = pos;
@@ -198,7 +198,7 @@ public class EffectSpawner : MonoBehaviour {
     }
     public void showLifeAddEffect(Vector3 pos)
     {
-        GameObject obj = (GameObject)Instantiate(buyLifeEffect);
+        GameObject obj = Instantiate(buyLifeEffect);
         obj.transform.SetParent(parent.transform, false);
         pos.z = -6;
         obj.transform.position = pos;

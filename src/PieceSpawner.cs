@@ -32,10 +32,8 @@ public class PieceSpawner : MonoBehaviour {
 		}
 		spawn = this;
 		// Colours are chosen by enum index, so ColorType values must be contiguous from 0.
-		CptColorable.ColorType[] colorArray = (CptColorable.ColorType[])System.Enum.GetValues (typeof(CptColorable.ColorType));
-		_colorCount = colorArray.Length;
-		PieceType[] typeArray = (PieceType[])System.Enum.GetValues (typeof(PieceType));
-		_typeCount = typeArray.Length;
+		_colorCount = System.Enum.GetValues (typeof(CptColorable.ColorType)).Length;
+		_typeCount = System.Enum.GetValues (typeof(PieceType)).Length;
 
 		_piecePrefabDict = new Dictionary<PieceType, GameObject> ();
 		int arrayLength = piecePrefabs.Length;
@@ -149,7 +147,7 @@ public class PieceSpawner : MonoBehaviour {
 		// Throws KeyNotFoundException when no prefab is registered for aType.
 		GameObject prefab = _piecePrefabDict [aType];
 
-		GameObject b = Instantiate (prefab) as GameObject;
+		GameObject b = Instantiate (prefab);
 		Piece pieceComponent = b.GetComponent<Piece> ();
 		pieceComponent.init (GameController.game.board, aType);
 		// Notifies listeners that a special piece was created; the ids are shared with CptLockable

@@ -77,7 +77,7 @@ public class TPieceBoard : MonoBehaviour
 
 		for(int i=0;i<cellsCount;i++){
 			HexCell cell = grid.cellArray[i];
-			GameObject go = GameObject.Instantiate(PieceCellPrefab) as GameObject;
+			GameObject go = GameObject.Instantiate(PieceCellPrefab);
 			go.transform.parent = this.transform;
 			go.transform.localPosition = cell.position;
 			TPieceCell tc = go.GetComponent<TPieceCell>();
@@ -223,7 +223,7 @@ public class TPieceBoard : MonoBehaviour
 
 		// Score effect position is the mean of the cleared cells, e.g. three cells at x = 0, 1, 2
 		// give x = 1.
-		pos /= (float)idList.Count;
+		pos /= idList.Count;
 
 		dispelOneByOne(idList);
 

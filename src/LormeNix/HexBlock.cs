@@ -20,8 +20,7 @@ namespace LormeNix
         {
             cells  = new HexCell[hexs.Length];
             helper = new HexHelper(r, 0f, 0f);
-            // The cast picks the overload taking the hex list rather than width and height.
-            centerOffset = helper.getPositionFixOfCenter((IList<Hex>)hexs);
+            centerOffset = helper.getPositionFixOfCenter(hexs);
             for(int i = 0; i < hexs.Length; i++)
             {
                 var cell = new HexCell();
