@@ -19,8 +19,8 @@ public class BlockDefine
 
 	static void initShapes()
 	{
-		// Must match the 0.46 cell size used when building the grids in TPieceBoard.
-		float ws = 0.46f;
+		// The cell size used when building the grids in TPieceBoard.
+		float ws = GlobalInfo.BoardA;
 
 		// Ordered by size: one single cell, three pairs, eleven triples, eighteen quads; every Hex
 		// satisfies q + r + s = 0.

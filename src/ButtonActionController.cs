@@ -24,7 +24,7 @@ public class ButtonActionController : MonoBehaviour {
 		GlobalInfo.currentMode = GameMode.Stage;
 		GlobalInfo.currentLevel = li;
 		
-		goNextScene("playScene");
+		goNextScene(SceneName.play);
 	}
 	
 	public void EndlessScene()
@@ -41,7 +41,7 @@ public class ButtonActionController : MonoBehaviour {
 		
 		GlobalInfo.currentLevel = li;
 		
-		goNextScene("playScene");
+		goNextScene(SceneName.play);
 	}
 	
 	public void MapScene()
@@ -49,7 +49,7 @@ public class ButtonActionController : MonoBehaviour {
 		SoundPlayer.sound.click();
 		Time.timeScale = 1f;
 
-		goNextScene("mapScene");
+		goNextScene(SceneName.map);
 	}
 	
 	public void SelectMap(GameMode mode)
@@ -58,7 +58,7 @@ public class ButtonActionController : MonoBehaviour {
 		Time.timeScale = 1f;
 
 		if(mode == GameMode.Stage)
-			goNextScene("mapScene");
+			goNextScene(SceneName.map);
 		else
 			HomeScene();
 	}
@@ -68,7 +68,7 @@ public class ButtonActionController : MonoBehaviour {
 		SoundPlayer.sound.click();
 		Time.timeScale = 1f;
 
-		goNextScene("homeScene");
+		goNextScene(SceneName.home);
 	}
 	
 	private void goNextScene(string nextScene)

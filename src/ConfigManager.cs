@@ -8,7 +8,7 @@ public class ConfigManager {
 	/// </summary>
 	public static void initCleanList(){
 		List<LevelInfo> list = new List<LevelInfo>();
-		for (int i = 0; i < 64; i++) {
+		for (int i = 0; i < GlobalInfo.LevelCount; i++) {
 			LevelInfo info = new LevelInfo();
 			info.id = i+1;
 			info.Name = (i+1).ToString();

@@ -23,7 +23,7 @@ public class CptLockable : MonoBehaviour
 		GameObject lockObj = GameObject.Instantiate(lockPrefab);
 		lockObj.transform.parent = this.transform;
 		lockObj.transform.localPosition = Vector3.zero;
-		MessageCenter.mc.notify (1002);
+		MessageCenter.mc.notify (MessageCenter.Evt_NewLockPiece);
 		_lockObj = lockObj;
 		_isLocked = true;
 	}

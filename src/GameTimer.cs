@@ -8,7 +8,7 @@ public class GameTimer : MonoBehaviour {
 
 	public Image timeBar;
 
-	public float gameTime = 150;
+	public float gameTime = GlobalInfo.StageTime;
 	private float fullTime;
 
 	// Use this for initialization

@@ -37,7 +37,7 @@ public class LevelListLoader : MonoBehaviour
 
     void Start()
     {
-        levelCount = 64;
+        levelCount = GlobalInfo.LevelCount;
         // levelCount / perPageItemCount is integer division, so CeilToInt receives a whole number:
         // 64 / 16 = 4.
         pageCount = Mathf.CeilToInt( levelCount / perPageItemCount);

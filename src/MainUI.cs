@@ -61,7 +61,7 @@ public class MainUI : MonoBehaviour {
 		if (ProductManager.pm.HammerCount > 0) {
 			changeSelectedButton(btnHammer);
 
-			MessageCenter.mc.notify(1006);
+			MessageCenter.mc.notify(MessageCenter.Evt_UseHammer);
 			// Arms the input handler so the next board tap is used as the hammer hit.
 			InputManager.instance.state = InputManager.ActionState.WaitHammerHit;
 		} else {
@@ -73,7 +73,7 @@ public class MainUI : MonoBehaviour {
 		SoundPlayer.sound.click ();
 		if (ProductManager.pm.BoomCount > 0) {
 			changeSelectedButton(btnBoom);
-			MessageCenter.mc.notify(1007);
+			MessageCenter.mc.notify(MessageCenter.Evt_UseBoom);
 
 			InputManager.instance.state = InputManager.ActionState.WaitBoom;
 		} else {

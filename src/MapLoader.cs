@@ -56,7 +56,7 @@ public class MapLoader {
 			}
 
 			// -2 marks a cell without a starting piece; any other value is passed as the colour.
-			if (info.pieceColor != -2) 
+			if (info.pieceColor != CptColorable.NoColor) 
 			{
 				b.addPiece (i,info.pieceColor);
 			}
@@ -77,7 +77,7 @@ public class MapLoader {
 			}
 
 			// -1 marks a cell with no treasure.
-			if (info.treasureID != -1) 
+			if (info.treasureID != MTreasure.None) 
 			{
 				b.addTreasure (i, info.treasureID);
 			}

@@ -76,10 +76,10 @@ public class MessageCenter : MonoBehaviour {
 		case Evt_PlayRule:
 			GameController.game.helpTipUi.showRule();
 			break;
-                case 1007:
+                case Evt_UseBoom:
                     GameController.game.helpTipUi.showBoomTip();
                     break;
-                case 1006:
+                case Evt_UseHammer:
                     GameController.game.helpTipUi.showHammerTip();
                     break;
                 default:

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 public class MultiResolution : MonoBehaviour {
-    static float BASE_WIDTH = 750;
-    static float BASE_HEIGHT = 1334;
+    static float BASE_WIDTH = GlobalInfo.Design_Width;
+    static float BASE_HEIGHT = GlobalInfo.Design_Heigh;
 
     private Transform m_tranform;
     private float baseRatio;

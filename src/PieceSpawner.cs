@@ -151,16 +151,16 @@ public class PieceSpawner : MonoBehaviour {
 		Piece pieceComponent = b.GetComponent<Piece> ();
 		pieceComponent.init (GameController.game.board, aType);
 		// Notifies listeners that a special piece was created; the ids are shared with CptLockable
-		// (1002).
+		// (Evt_NewLockPiece).
 		switch (aType) {
 		case PieceType.Dir:
-			MessageCenter.mc.notify (1003);
+			MessageCenter.mc.notify (MessageCenter.Evt_NewDirPiece);
 			break;
 		case PieceType.Ice:
-			MessageCenter.mc.notify (1005);
+			MessageCenter.mc.notify (MessageCenter.Evt_NewIcePiece);
 			break;
 		case PieceType.Iron:
-			MessageCenter.mc.notify (1004);
+			MessageCenter.mc.notify (MessageCenter.Evt_NewIronPiece);
 			break;
 		}
 		return pieceComponent;

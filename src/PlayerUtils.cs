@@ -44,7 +44,7 @@ public class PlayerUtils
 		// Each level takes 4 fields: Locked, Stars, HightScore, Step. Level 3 (i=2) reads fields 8
 		// to 11.
 		dataSplit = data.Split (new char[]{ ',' });
-		for (int i = 0; i < 64; i++) {
+		for (int i = 0; i < GlobalInfo.LevelCount; i++) {
 			LevelInfo item = new LevelInfo ();
 			item.id = i + 1;
 			item.Name = (i + 1).ToString();
@@ -63,15 +63,15 @@ public class PlayerUtils
 	/// </summary>
 	/// <param name="currentLevel">当前关卡.</param>
 	public void saveCurrentLevel(int currentLevel){
-		PlayerPrefs.SetInt ("stage_curLevel",currentLevel);
+		PlayerPrefs.SetInt (GlobalInfo.KEY_Stage_CurLevel,currentLevel);
 	}
 
 	public int getCurrentLevel(){
-		return PlayerPrefs.GetInt ("stage_curLevel", 1);
+		return PlayerPrefs.GetInt (GlobalInfo.KEY_Stage_CurLevel, 1);
 	}
 
 	public int getEndlessHightScore(){
-		return PlayerPrefs.GetInt ("endless_hiScore", 0);
+		return PlayerPrefs.GetInt (GlobalInfo.KEY_Endless_HISCORE, 0);
 	}
 	
 	/// <summary>
@@ -83,7 +83,7 @@ public class PlayerUtils
 		// Writes only a higher score and returns the best score, which can be the old one.
 		int hightScore = getEndlessHightScore ();
 		if (score > hightScore) {
-			PlayerPrefs.SetInt("endless_hiScore",score);
+			PlayerPrefs.SetInt(GlobalInfo.KEY_Endless_HISCORE,score);
 			hightScore = score;
 		}
 		return hightScore;

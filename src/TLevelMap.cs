@@ -32,8 +32,8 @@ public struct TCellInfo
 		this.haveIce = false;
 		this.haveLock = false;
 		this.haveIron = false;
-		this.pieceColor = -2;
-		this.treasureID = -1;
+		this.pieceColor = CptColorable.NoColor;
+		this.treasureID = MTreasure.None;
 	}
 }
 

@@ -62,7 +62,7 @@ public class TPieceBlock : MonoBehaviour {
 		bool isEndlessStage3T = false;
 		if (GlobalInfo.currentMode == GameMode.Endless &&
 			GameController.game.model.step > 0&&
-			GameController.game.model.step%12==0) {
+			GameController.game.model.step%GlobalInfo.SpecialInterval==0) {
 			isEndlessStage3T = true;
 		}
 		GameObject pieceNode= PieceSpawner.spawn.createPieceBlock (shape,ref myPiece,isEndlessStage3T);

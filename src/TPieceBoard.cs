@@ -63,10 +63,10 @@ public class TPieceBoard : MonoBehaviour
 		}
 
 		if(mapType == MapType.Plate){
-			grid = new HexPlate(4, 0.46f, 0,0);
+			grid = new HexPlate(GlobalInfo.BoardLen, GlobalInfo.BoardA, 0,0);
 		}
 		else{
-			grid = new HexGrid(8, 10, 0.46f, 0,0);
+			grid = new HexGrid(GlobalInfo.GridWidth, GlobalInfo.GridHeight, GlobalInfo.BoardA, 0,0);
 		}
 
 		cellsCount = grid.cellArray.Length;
