@@ -18,9 +18,8 @@ public class CptIgniteable : MonoBehaviour
     {
         sprite = transform.Find("piece").GetComponent<SpriteRenderer>();
 
-        int length = sprites.Length;
         // maxHp equals the sprite count, with a minimum of 1; sprites[0] is the full-health look.
-        maxHp = Mathf.Max(length, 1);
+        maxHp = Mathf.Max(sprites.Length, 1);
     }
 
     public void setHP(int newHp)

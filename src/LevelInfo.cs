@@ -21,7 +21,6 @@ public class LevelInfo
 	/// </summary>
 	public string ToSaveString()
 	{
-		string s = Locked + "," + Stars + "," + HightScore + "," + Step + ",";
-		return s;
+		return Locked + "," + Stars + "," + HightScore + "," + Step + ",";
 	}
 }

@@ -15,17 +15,13 @@ public class MapLoader {
 	public static string getMapPath(int mapID)
 	{
 		// Level 7 gives "Maps/7.lv"; Resources strips the final ".txt" of the stored file name.
-		string mapPath = "Maps/" + mapID.ToString ().Trim () + Map_Ext;
-
-		return mapPath;
+		return "Maps/" + mapID.ToString ().Trim () + Map_Ext;
 	}
 
 	private static string readMapToStr(string mapFilePath)
 	{
-		string tStrMap;
 		TextAsset t = (TextAsset)Resources.Load (mapFilePath,typeof(TextAsset));
-		tStrMap = t.ToString ();
-		return tStrMap;
+		return t.ToString ();
 	}
 
 	public static void loadMap(string mapFilePath)
@@ -87,9 +83,7 @@ public class MapLoader {
 
 	public static void loadMap(int mapID)
 	{
-		string mapFilePath = getMapPath (mapID);
-		loadMap (mapFilePath);
-		return;
+		loadMap (getMapPath (mapID));
 	}
 
 	public static void loadEndlessMap()

@@ -146,8 +146,7 @@ public class MessageCenter : MonoBehaviour {
 
     void captureScreen()
     {
-        string path = string.Empty;
-        path = Application.dataPath + "/";
+        string path = Application.dataPath + "/";
         // fileName 通过工程路径和当前时间构成  
         string fileName = string.Format("{0:yyyy-MM-dd HH-mm-ss}.png", DateTime.Now);
         Application.CaptureScreenshot( path + fileName);

@@ -176,7 +176,6 @@ public class TPieceBlock : MonoBehaviour {
 	/// </summary>
 	private void putDown()
 	{
-		int length = myPiece.Count;
 		TPieceBoard board = GameController.game.board;
 		board.putPieces (myPiece);
 		// The pieces now belong to the board, so they are detached here without being destroyed.

@@ -668,8 +668,7 @@ public class TPieceBoard : MonoBehaviour
 
 		// The first piece's screen position picks the anchor cell; every piece's hex offset is
 		// added to it.
-		Vector3 temp= pieceList[0].transform.position;
-		Vector3 localPos = this.transform.InverseTransformPoint(temp);
+		Vector3 localPos = this.transform.InverseTransformPoint(pieceList[0].transform.position);
 		HexCell center = grid.getCellFromPixel(localPos);
 		if(center == null){
 			return false;
@@ -708,8 +707,7 @@ public class TPieceBoard : MonoBehaviour
 		}
 
 		// pieceList must be non-empty when clear is false.
-		Vector3 temp= pieceList[0].transform.position;
-		Vector3 localPos = this.transform.InverseTransformPoint(temp);
+		Vector3 localPos = this.transform.InverseTransformPoint(pieceList[0].transform.position);
 		
 		HexCell center = grid.getCellFromPixel(localPos);
 		if(center == null){
@@ -735,8 +733,7 @@ public class TPieceBoard : MonoBehaviour
 			return;
 		}
 		
-		Vector3 temp= list[0].transform.position;
-		Vector3 localPos = this.transform.InverseTransformPoint(temp);
+		Vector3 localPos = this.transform.InverseTransformPoint(list[0].transform.position);
 		HexCell bcell= grid.getCellFromPixel(localPos);
 		
 		if(bcell == null){

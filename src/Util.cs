@@ -65,12 +65,8 @@ public class Util {
     /// <returns>加密后的字符串</returns>
     public static string DESEncrypt(string originalString)
     {
-        string securityString = null;
-        string key = DES_Key;
-        string IV = DES_IV;
-        
-        byte[] keyBytes = Encoding.UTF8.GetBytes(key);
-        byte[] IVBytes = Encoding.UTF8.GetBytes(IV);
+        byte[] keyBytes = Encoding.UTF8.GetBytes(DES_Key);
+        byte[] IVBytes = Encoding.UTF8.GetBytes(DES_IV);
         
         
         byte[] originalBytes = Encoding.UTF8.GetBytes(originalString);
@@ -82,7 +78,7 @@ public class Util {
         cs.Write(originalBytes, 0, originalBytes.Length);
         cs.FlushFinalBlock();
         
-        securityString = Convert.ToBase64String(ms.ToArray());
+        string securityString = Convert.ToBase64String(ms.ToArray());
         
         cs.Close();
         ms.Close();
@@ -106,11 +102,8 @@ public class Util {
 			return null;
 		}
         
-        string originalString = null;
-        string key = DES_Key;
-        string IV = DES_IV;
-        byte[] keyBytes = Encoding.UTF8.GetBytes(key);
-        byte[] IVBytes = Encoding.UTF8.GetBytes(IV);
+        byte[] keyBytes = Encoding.UTF8.GetBytes(DES_Key);
+        byte[] IVBytes = Encoding.UTF8.GetBytes(DES_IV);
         
         DESCryptoServiceProvider DEScryptography = new DESCryptoServiceProvider();
         MemoryStream ms = new MemoryStream();
@@ -125,7 +118,7 @@ public class Util {
 			return null;
 		}
 
-		originalString = Encoding.UTF8.GetString(ms.ToArray());
+		string originalString = Encoding.UTF8.GetString(ms.ToArray());
 		cs.Close();
         ms.Close();
         

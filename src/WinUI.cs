@@ -19,8 +19,7 @@ public class WinUI : MonoBehaviour {
 		anim.Play("winSplash");
 		SoundPlayer.sound.win ();
 		PlayerUtils plutil = new PlayerUtils ();
-		int oldStep = 0;
-		oldStep = GlobalInfo.currentLevel.Step;
+		int oldStep = GlobalInfo.currentLevel.Step;
 		//update min step
 		if (step<oldStep) {
 			oldStep = step;
