@@ -103,29 +103,29 @@ public class MessageCenter : MonoBehaviour {
 	void IAP_onNotify(int eventID)
 	{
 		MessageBox msg = GameController.game.msgbox;
-		string foo = null;
+		string text = null;
 		
 		switch(eventID)
 		{
 		case Evt_InternetNotReachable:
-			foo = LocalizationManager.mgr.GetValue("iapInternetErr");
-			msg.show(foo);
+			text = LocalizationManager.mgr.GetValue("iapInternetErr");
+			msg.show(text);
 			break;
 		case Evt_IAPInitFail:
-			foo = LocalizationManager.mgr.GetValue("iapInitErr");
-			msg.show(foo);
+			text = LocalizationManager.mgr.GetValue("iapInitErr");
+			msg.show(text);
 			break;
 		case Evt_IAPPurchaseValidFailed:
-			foo = LocalizationManager.mgr.GetValue("iapPurchaseValidateErr");
-			msg.show(foo);
+			text = LocalizationManager.mgr.GetValue("iapPurchaseValidateErr");
+			msg.show(text);
 			break;
 		case Evt_IAPNotInit:
-			foo = LocalizationManager.mgr.GetValue("iapNoInitErr");
-			msg.show(foo);
+			text = LocalizationManager.mgr.GetValue("iapNoInitErr");
+			msg.show(text);
 			break;
 		case Evt_IAPNoProduct:
-			foo = LocalizationManager.mgr.GetValue("iapNoProductErr");
-			msg.show(foo);
+			text = LocalizationManager.mgr.GetValue("iapNoProductErr");
+			msg.show(text);
 			break;
 		default:
 			return;

@@ -59,13 +59,13 @@ public class TPieceBlock : MonoBehaviour {
 		//BlockShape是一个HexBlock的数据集合
 		shape = BlockDefine.getShapes ()[shapeID];
 		// In Endless mode, every 12th step (12, 24, ...) the new block gets one special piece.
-		bool isEndlessStage3T = false;
+		bool withOneSpecialPiece = false;
 		if (GlobalInfo.currentMode == GameMode.Endless &&
 			GameController.game.model.step > 0&&
 			GameController.game.model.step%GlobalInfo.SpecialInterval==0) {
-			isEndlessStage3T = true;
+			withOneSpecialPiece = true;
 		}
-		GameObject pieceNode= PieceSpawner.spawn.createPieceBlock (shape,ref myPiece,isEndlessStage3T);
+		GameObject pieceNode= PieceSpawner.spawn.createPieceBlock (shape,ref myPiece,withOneSpecialPiece);
 		pieceNode.name = "rootNode";
 		pieceNode.transform.parent = blockNode.transform;
 		pieceNode.transform.localPosition = Vector3.zero;

@@ -110,16 +110,16 @@ public class TPieceBoard : MonoBehaviour
 			Treasure treasure = treasures[i];
 			int areaCellCount = treasure.cellInfos.Length;
 			
-			bool theTreasureIsBornedOutside=true;
+			bool areaCleared=true;
 			for(int k=0;k<areaCellCount;k++){
 				int cellID = treasure.cellInfos[k].id;
 				if(!states[cellID]){
-					theTreasureIsBornedOutside = false;
+					areaCleared = false;
 					break;
 				}
 			}
 			
-			if(theTreasureIsBornedOutside){
+			if(areaCleared){
 				treasure.collect(collectTargetPosition);
 			}
 		}
